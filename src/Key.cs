@@ -67,6 +67,7 @@ public class Key : MonoBehaviour, Interactable
                 if(turnTimer >= 1)
                 {
                     mainDoor.locked = false;
+                    FindObjectOfType<PlayerInfo>().keyUsed = true;
                     AkSoundEngine.PostEvent("Door_Unlock_Open", this.gameObject);
                     Destroy(gameObject); //Destroys the key when done.
                 }
