@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, DontSave = 52 }
+    public enum HideFlags { DontSave = 52 }
 
     public class Object
     {
@@ -193,7 +193,7 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 
-    public enum KeyCode { E, P, Space, LeftShift, LeftControl, Home, UpArrow, DownArrow, Mouse0, Mouse1, Mouse2 }
+    public enum KeyCode { E, P, Space, LeftShift, LeftControl, Home, UpArrow, DownArrow, Mouse0 }
 
     public static class Input
     {
