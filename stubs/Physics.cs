@@ -97,15 +97,15 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            foreach (var (amount, mode, torque) in queued.Where(q => !isKinematic))
+            if (isKinematic) { queued.Clear(); return; }
+            foreach (var (amount, mode, torque) in queued)
             {
-                Vector3 change = mode == ForceMode.Force || mode == ForceMode.Impulse ? (torque ? PerInertia(amount) : amount / mass) : amount;
-                if (mode == ForceMode.Force || mode == ForceMode.Acceleration) change *= dt;
+                Vector3 change = mode == ForceMode.Acceleration ? amount : torque ? PerInertia(amount) : amount / mass;
+                if (mode != ForceMode.Impulse) change *= dt;
                 if (torque) angularVelocity += change;
                 else velocity += change;
             }
             queued.Clear();
-            if (isKinematic) return;
             if (useGravity) velocity += Physics.gravity * dt;
             if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
             transform.position += velocity * dt;
@@ -156,7 +156,7 @@ namespace UnityEngine
                 Mathf.Clamp(position.x, c.min.x, c.max.x), Mathf.Clamp(position.y, c.min.y, c.max.y), Mathf.Clamp(position.z, c.min.z, c.max.z))) <= radius).ToArray();
 
         internal static IEnumerable<Collider> Colliders(int layerMask) =>
-            Engine.scene.Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0).SelectMany(g => g.components).OfType<Collider>().ToList();
+            Engine.scene.Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0).SelectMany(g => g.components).OfType<Collider>();
 
         internal static void Step(float dt)
         {
