@@ -22,11 +22,10 @@ public class Door : MonoBehaviour, Interactable
     {
         if (Input.GetKeyDown(KeyCode.E))
         {
-            // Here open still holds the state from before this press; it flips at the end of the
-            // block.
+            open = !open;
             anim.SetBool("open", open);
-            // The portal is spawned only after the key has been used and only on a press where
-            // open was true before the flip.
+            // The portal is spawned only after the key has been used and only on a press that
+            // opens the door.
             if (gameManager.GetComponent<PlayerInfo>().keyUsed)
             {
                 if (open == true)
@@ -38,8 +37,6 @@ public class Door : MonoBehaviour, Interactable
             {
                 portal.SetActive(false);
             }
-
-            open = !open;
         }
 
     }
@@ -61,7 +58,7 @@ public class Door : MonoBehaviour, Interactable
         outSidePortals[chosenRCNumber].SetActive(true);
         //assign outside tp and texture.
         outSidePortals[chosenRCNumber].GetComponent<OutsideTeleport>().targetTP = transform;
-        outSidePortals[chosenRCNumber].GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load("Assets/Talsavel/Textures/InsidePortal");
+        outSidePortals[chosenRCNumber].GetComponent<MeshRenderer>().material.mainTexture = outSidePortals[chosenRCNumber].GetComponent<OutsideTeleport>().targetTexture;
     }
 
 

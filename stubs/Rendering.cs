@@ -76,12 +76,6 @@ namespace UnityEngine
         public string text;
     }
 
-    public static class Resources
-    {
-        // No resources ship with the stand-in, so nothing is found.
-        public static Object Load(string path) => null;
-    }
-
     public class CanvasRenderer
     {
         float alpha = 1f;

@@ -151,16 +151,15 @@ public class HouseObjectTests : EngineTest
         inside.targetTP = new[] { Spot(10), Spot(20) };
         inside.targetTexture = new[] { new Texture(), new Texture() };
         door.outSidePortals = new[] { NewPortal("Outside0"), NewPortal("Outside1") };
-        foreach (GameObject o in door.outSidePortals) o.AddComponent<OutsideTeleport>();
+        foreach (GameObject o in door.outSidePortals) o.AddComponent<OutsideTeleport>().targetTexture = new Texture();
 
         for (int i = 0; i < 4; i++) Press(KeyCode.E);
         Assert.False(door.portal.activeSelf);
 
         scene.gameManager.GetComponent<PlayerInfo>().keyUsed = true;
         Press(KeyCode.E);
-        Assert.False(frame.GetComponent<Animator>().GetBool("open"));
-        Press(KeyCode.E);
         Assert.True(frame.GetComponent<Animator>().GetBool("open"));
+        Assert.Equal("Press E to close", scene.Prompt);
         Assert.True(door.portal.activeSelf);
         int num = inside.num;
         Assert.Same(inside.targetTexture[num], door.portal.GetComponent<MeshRenderer>().material.mainTexture);
@@ -168,6 +167,7 @@ public class HouseObjectTests : EngineTest
         Assert.True(outside.activeSelf);
         Assert.False(door.outSidePortals[1 - num].activeSelf);
         Assert.Same(frame.transform, outside.GetComponent<OutsideTeleport>().targetTP);
+        Assert.Same(outside.GetComponent<OutsideTeleport>().targetTexture, outside.GetComponent<MeshRenderer>().material.mainTexture);
 
         door.portal.SendMessage("OnTriggerEnter", scene.player.GetComponent<Collider>());
         Assert.Equal(inside.targetTP[num].position, scene.player.transform.position);
