@@ -57,18 +57,13 @@ public class FPCameraController : MonoBehaviour
         AkSoundEngine.PostEvent("Music_House_Start", this.gameObject);
     } 
 
-    private void FixedUpdate()        
-    {
-        // Look runs in FixedUpdate; interaction and carrying run in Update.
-        if (activated)
-            mouseRotation(); //The player's camera
-    }
-
     // Update is called once per frame
     void Update()
     {
         if (activated)
         {
+            // Look runs once a frame, as the mouse delta is per frame, before the interaction ray.
+            mouseRotation(); //The player's camera
             shootInteractionRaycast(); //used for object interaction
 
             if (Input.GetKeyDown(KeyCode.E) && interacted != null)
@@ -150,6 +145,7 @@ public class FPCameraController : MonoBehaviour
         else
         {
             interactionPanel.SetActive(false);
+            grabIndicator.SetActive(false);
             interacted = null;
         }
 

@@ -15,9 +15,10 @@ public class PlayerTests : EngineTest
     {
         Input.SetAxis("Mouse X", 1);
         Input.SetAxis("Mouse Y", 100);
-        Engine.Run(1);
+        // One look step a frame, whatever the frame's length.
+        Engine.Run(1, 0.01f);
         Assert.Equal(1f, Yaw(scene.player.transform), 3);
-        Engine.Run(1);
+        Engine.Run(1, 0.04f);
         Assert.Equal(2.5f, Yaw(scene.player.transform), 3);
         Assert.Equal(Vector3.up, scene.player.transform.up);
         Assert.True(scene.player.transform.forward.x > 0);
@@ -70,6 +71,10 @@ public class PlayerTests : EngineTest
         rb.isKinematic = true;
         Engine.Run(1);
         Assert.True(scene.grabIndicator.activeSelf);
+        box.transform.position = new Vector3(0, 1.6f, 4);
+        Engine.Run(1);
+        Assert.False(scene.grabIndicator.activeSelf);
+        box.transform.position = new Vector3(0, 1.6f, 2.5f);
 
         Input.SetKey(KeyCode.Mouse0, true);
         Engine.Run(1);
