@@ -32,8 +32,8 @@ public class PortalCamera : MonoBehaviour
         // world up.
         float angle = Quaternion.Angle(portal.transform.rotation, otherPortal.transform.rotation);
 
-        Quaternion blah = Quaternion.AngleAxis(angle, Vector3.up);
-        Vector3 newCameraDirection = blah * playerCamera.transform.forward;
+        Quaternion portalTurn = Quaternion.AngleAxis(angle, Vector3.up);
+        Vector3 newCameraDirection = portalTurn * playerCamera.transform.forward;
 
         // playerCamera must have a parent. These lines draw only in the editor.
         Debug.DrawLine(transform.position, transform.position + playerCamera.transform.parent.forward * 10.0f);

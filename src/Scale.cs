@@ -26,16 +26,16 @@ public class Scale : MonoBehaviour
         // Start and stop sounds fire only when growth begins or ends, not every frame.
         bool grown = false;
         
-        foreach(Transform transform in objectsInRange)
+        foreach(Transform obj in objectsInRange)
         {
-            if ((transform.transform.localScale.x < maximumSize && transform.transform.tag != "Player") ||
-                (transform.transform.localScale.x < maximumSizeForPlayer && transform.transform.tag == "Player"))
+            if ((obj.localScale.x < maximumSize && obj.tag != "Player") ||
+                (obj.localScale.x < maximumSizeForPlayer && obj.tag == "Player"))
             {
                 // From scale 1, a box reaches 2 after 2 seconds. The last frame's step can pass
                 // the cap.
-                transform.localScale = new Vector3(transform.localScale.x + growSpeed * Time.deltaTime,
-                                                    transform.localScale.y + growSpeed * Time.deltaTime,
-                                                    transform.localScale.z + growSpeed * Time.deltaTime);
+                obj.localScale = new Vector3(obj.localScale.x + growSpeed * Time.deltaTime,
+                                              obj.localScale.y + growSpeed * Time.deltaTime,
+                                              obj.localScale.z + growSpeed * Time.deltaTime);
                 grown = true;
             }  
         }
