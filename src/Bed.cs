@@ -27,7 +27,7 @@ public class Bed : MonoBehaviour
             {
                 // At timer 1 the scale is (1.2, 0.667, 1.2), squashed and widened, easing back to
                 // 1 as the timer runs down.
-                objectrender.transform.localScale = new Vector3((1) + bounceAnimationTimer / 5, (1) - bounceAnimationTimer / 3, (1) + bounceAnimationTimer / 5);
+                objectrender.transform.localScale = new Vector3(1 + bounceAnimationTimer / 5, 1 - bounceAnimationTimer / 3, 1 + bounceAnimationTimer / 5);
             }
         }
     }

@@ -24,7 +24,7 @@ public class ChristmasLights : MonoBehaviour
         {
             // Each bulb is offset by 2/n seconds within a 2-second cycle: with 4 bulbs, 0, 0.5, 1
             // and 1.5.
-            float progress = Mathf.LinearToGammaSpace(Mathf.PingPong((Time.time) + i * 2f / bulb.Length, 1));
+            float progress = Mathf.LinearToGammaSpace(Mathf.PingPong(Time.time + i * 2f / bulb.Length, 1));
             Color emissionColor = baseColor[i] * (progress * progress);
             bulb[i].SetColor("_EmissionColor", emissionColor);
         }

@@ -81,8 +81,7 @@ public class SofaCushion : MonoBehaviour, Interactable
                 {
                     movePhase = true;
                     rb.angularVelocity = Vector3.zero;
-                    PlayerController p = FindObjectOfType<PlayerController>();
-                    GameObject player = p.gameObject;
+                    GameObject player = FindObjectOfType<PlayerController>().gameObject;
                     // Force grows with distance, e.g. a player 4 units away gives 200.
                     rb.AddForce((player.transform.position - rb.transform.position) * shootForce);
                     rb.useGravity = true;
